@@ -575,8 +575,7 @@ public class QuestionController : MonoBehaviour
 
                             }
 
-                            j++;
-                            if (!toggle[i].isOn)
+                            if (toggle[i].isOn)
                             {
                                 Debug.Log("答错了");
                                 istrue = false;
