@@ -49,7 +49,7 @@ public static class Host
                 }
                 break;
             case "scan":
-                Camera()?.SeeQRCode(rest);
+                Camera()?.SeeQRCode(rest ?? "");
                 break;
             case "see":
                 if (Camera()?.SeeTarget(rest) == false)

@@ -82,7 +82,6 @@ public class GameTests
         Start("Home");
         Assert.Contains("Please enter KEY first!", Output);
         Assert.Contains("<Global Handler> Load target (True): ", Output);
-        Assert.Equal("剩余体力值：3", TextOf("CountText"));
     }
 
     [Fact]

@@ -149,7 +149,11 @@ namespace EasyAR
             {
                 return false;
             }
-            foreach (AugmenterBaseBehaviour augmenter in ARBuilder.Instance.AugmenterBehaviours.Where(augmenter => next != inView))
+            if (next == inView)
+            {
+                return true;
+            }
+            foreach (AugmenterBaseBehaviour augmenter in ARBuilder.Instance.AugmenterBehaviours)
             {
                 if (inView != null)
                 {
