@@ -68,7 +68,7 @@ public static class Host
                 break;
             case "tick":
                 Toggle[] toggles = UnityEngine.Object.FindObjectsOfType<Toggle>();
-                int n = int.TryParse(rest, out int number) ? number : 0;
+                int.TryParse(rest, out int n);
                 if (n < 1 || n > toggles.Length)
                 {
                     Console.WriteLine("no toggle " + rest);

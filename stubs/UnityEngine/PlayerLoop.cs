@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class PlayerLoop
     {
-        internal static List<GameObject> roots = new List<GameObject>();
+        internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly HashSet<Object> destroyQueue = new HashSet<Object>();
         /// <summary>Above zero while a scene or a clone is put together: Awake waits for the whole.</summary>
@@ -77,7 +77,6 @@ namespace UnityEngine
                 DestroyNow(root);
             }
             coroutines.Clear();
-            roots = new List<GameObject>();
             sceneName = pendingScene;
             pendingScene = null;
             holdAwake++;
@@ -220,7 +219,7 @@ namespace UnityEngine
             GameObject clone = CloneTree(source, copies);
             clone.name = source.name + "(Clone)";
             clone.transform.SetParent(parent, false);
-            foreach (KeyValuePair<Object, Object> pair in copies.Where(pair => pair.Key is Component).ToList())
+            foreach (KeyValuePair<Object, Object> pair in copies.Where(pair => pair.Key is Component))
             {
                 (pair.Key as ISerializationCallbackReceiver)?.OnBeforeSerialize();
                 for (Type type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
