@@ -97,7 +97,7 @@ public static class Scenes
         return questions;
     }
 
-    /// <summary>An elf: a root with its animation over a body with its voice over a sphere.</summary>
+    /// <summary>An elf: a root with its animation over a body with its voice over a sphere with its hit sound.</summary>
     static GameObject Elf(string name, string clip, GameObject prefabs)
     {
         GameObject elf = Child(name, prefabs);
@@ -111,9 +111,10 @@ public static class Scenes
         animtior.twoClip = new AudioClip { name = name + "Voice2" };
         animtior.threeClip = new AudioClip { name = name + "Voice3" };
         body.AddComponent<Animator>();
-        body.AddComponent<AudioSource>().clip = new AudioClip { name = name + "Hit" };
+        body.AddComponent<AudioSource>();
         GameObject sphere = Child("Sphere", body);
         sphere.AddComponent<SphereShader>().color = Color.red;
+        sphere.AddComponent<AudioSource>().clip = new AudioClip { name = name + "Hit" };
         sphere.AddComponent<Renderer>().material = new Material { name = name + "Skin" };
         return elf;
     }

@@ -25,7 +25,7 @@ public class ElvesAnimtior : MonoBehaviour
         AnimatorController();
         elvesAudioPlay = GetComponent<AudioSource>();
         RandomElves = GetComponentInParent<Transform>().gameObject.GetComponentInParent<RandomElves>();
-        childAudio = GetComponentInChildren<AudioSource>();
+        childAudio = System.Array.Find(gameObject.GetComponentsInChildren<AudioSource>(), audio => audio != elvesAudioPlay);
         sphereShader = GetComponentInChildren<SphereShader>();
     }
 

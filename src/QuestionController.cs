@@ -658,9 +658,11 @@ public class QuestionController : MonoBehaviour
         upLoadJson += "\"}";
         Debug.Log(upLoadJson);
         wwwFrom.AddField("answer", upLoadJson);
-        WWW wwwupload = new WWW(UploadAnswerURL, wwwFrom);
-        yield return wwwupload;
-        Debug.Log(wwwupload.text);
+        using (WWW wwwupload = new WWW(UploadAnswerURL, wwwFrom))
+        {
+            yield return wwwupload;
+            Debug.Log(wwwupload.text);
+        }
     }
     /// <summary>
     /// 关闭弹窗界面

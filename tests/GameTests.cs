@@ -195,6 +195,7 @@ public class GameTests
         Assert.Contains("ElfBody animator trigger End", Output);
         Run("hit ElfBody", "hit ElfBody");
         Assert.Single(Output.Split("碰到了").Skip(1));
+        Assert.Matches(@"碰到了\nSphere plays sound Elf\dHit", Output);
         Assert.Contains("turns RGBA(1.000, 0.000, 0.000, 1.000)", Output);
         Run("wait 5.1");
         Assert.Equal(1, elves.childCount);
