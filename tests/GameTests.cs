@@ -40,6 +40,7 @@ public class GameTests
         {
             File.WriteAllText(Path.Combine(GameDirectory, "systemTime.txt"), systemTime);
         }
+        Directory.CreateDirectory(Application.persistentDataPath);
         File.Delete(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"));
         if (!firstRun)
         {
