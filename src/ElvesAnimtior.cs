@@ -24,7 +24,7 @@ public class ElvesAnimtior : MonoBehaviour
         animator = GetComponent<Animator>();
         AnimatorController();
         elvesAudioPlay = GetComponent<AudioSource>();
-        RandomElves = GetComponentInParent<Transform>().gameObject.GetComponentInParent<RandomElves>();
+        RandomElves = GetComponentInParent<RandomElves>();
         childAudio = System.Array.Find(gameObject.GetComponentsInChildren<AudioSource>(), audio => audio != elvesAudioPlay);
         sphereShader = GetComponentInChildren<SphereShader>();
     }

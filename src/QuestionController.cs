@@ -648,7 +648,7 @@ public class QuestionController : MonoBehaviour
         Debug.Log(upLoadJson);
         for (int i = 0; i < togglechild.Length; i++)
         {
-            if (togglechild[i].GetComponent<Toggle>().isOn)
+            if (togglechild[i].isOn)
             {
                 upLoadJson += togglechild[i].GetComponentInChildren<Text>().text.Split('.')[0].ToUpper();
 
