@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class ElvesAnimation : MonoBehaviour
 {
-    private ElvesAnimtior elvesAnimation;
+    private ElvesAnimtior elvesAnimtior;
     private void Start()
     {
-        elvesAnimation = GetComponentInChildren<ElvesAnimtior>();
+        elvesAnimtior = GetComponentInChildren<ElvesAnimtior>();
     }
 
     void Update()
@@ -18,6 +18,6 @@ public class ElvesAnimation : MonoBehaviour
     /// </summary>
     public void EndEvent()
     {
-        elvesAnimation.EndAmintior();
+        elvesAnimtior.EndAmintior();
     }
 }

@@ -499,15 +499,15 @@ public class QuestionController : MonoBehaviour
     public void UpLoadAnswerButton()
     {
         Toggle[] toggle = GameObject.Find("QuestionContent").GetComponentsInChildren<Toggle>();
-        int _count = 0;
+        int checkedCount = 0;
         for (int k = 0; k < toggle.Length; k++)
         {
             if (toggle[k].isOn == true)
             {
-                _count++;
+                checkedCount++;
             }
         }
-        if (_count == 0)
+        if (checkedCount == 0)
         {
             Debug.Log("没有选择答案");
             return;
@@ -525,14 +525,14 @@ public class QuestionController : MonoBehaviour
             closeButton.SetActive(true);
             for (; i < toggle.Length; i++)
             {
-                string __text = toggle[i].gameObject.GetComponentInChildren<Text>().text;
-                __text = __text.Split('.')[0].ToUpper();
+                string optionLetter = toggle[i].gameObject.GetComponentInChildren<Text>().text;
+                optionLetter = optionLetter.Split('.')[0].ToUpper();
 
-                if (_count == answer.Length)
+                if (checkedCount == answer.Length)
                 {
                     if (question.questioninfo.ismultiple==0.ToString())
                     {
-                        if (question.questioninfo.rightanswer.ToUpper() == __text)
+                        if (question.questioninfo.rightanswer.ToUpper() == optionLetter)
                         {
                             if (toggle[i].isOn)
                             {
@@ -555,7 +555,7 @@ public class QuestionController : MonoBehaviour
 
                         while (j < answer.Length)
                         {
-                            if (answer[j].ToString().ToUpper() == __text)
+                            if (answer[j].ToString().ToUpper() == optionLetter)
                             {
                                 j++;
 
