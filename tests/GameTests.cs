@@ -11,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs, run through the example's scenes and commands with a fresh server stand-in, fresh
+/// What the game does, run through the example's scenes and commands with a fresh server stand-in, fresh
 /// stamina files and PlayerPrefs; the game has been started before unless a test says otherwise.
 /// </summary>
 public class GameTests
