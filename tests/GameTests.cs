@@ -11,8 +11,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// What the game does, run through the example's scenes and commands with a fresh server stand-in, fresh
-/// stamina files and PlayerPrefs; the game has been started before unless a test says otherwise.
+/// What the game does, run through the example's scenes and commands with a fresh server stand-in,
+/// fresh stamina files and PlayerPrefs; the game has been started before unless a test says otherwise.
 /// </summary>
 public class GameTests
 {
